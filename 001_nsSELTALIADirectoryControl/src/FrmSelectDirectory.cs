@@ -29,9 +29,8 @@ namespace nsSELTALIADirectoryControl {
 		public FrmSelectDirectory( string szInitDirectory ) {
 			InitializeComponent();
 			
-			// This selects inside the tree only; the drive combo is synced later by Activated if
-			// InitDirectory is set.
-			treeDirectory.SetSelectDirectory( szInitDirectory);
+			// 表示時にドライブとツリーをこのパスに合わせる
+			m_szInitDirectory = szInitDirectory;
 		}
 
 
@@ -70,7 +69,7 @@ namespace nsSELTALIADirectoryControl {
 
 		// 選択ディレクトリの設定
 		public bool SetSelectDirectory( string szDirectory ) {
-			// Always returns true; the results of the combo and tree selection are not checked.
+			// An empty path selects nothing and returns true; otherwise both selections must succeed.
 			bool bReturn = true;
 			if ( szDirectory != null && szDirectory.Length > 0 ) {
 				// ドライブ、ネットワーク欄のドライブを選択
@@ -78,6 +77,7 @@ namespace nsSELTALIADirectoryControl {
 
 				// ツリーのルート設定
 				bool bSelectTree = treeDirectory.SetSelectDirectory( szDirectory );
+				bReturn = bSelectDrive && bSelectTree;
 			}
 			return bReturn;
 		}
@@ -116,6 +116,11 @@ namespace nsSELTALIADirectoryControl {
 				ErrorEvent( szErrorMessage );
 			}
 		}
+		// ドライブ、ツリーのエラーを引き継ぐ
+		private void control_ErrorEvent( string szErrorMessage ) {
+			m_szErrorMessage = szErrorMessage;
+			OnErrorEvent( szErrorMessage );
+		}
 
 
 		// パス欄でエンターキーされた
@@ -130,10 +135,8 @@ namespace nsSELTALIADirectoryControl {
 				}
 			}
 		}
-		// このフォーム
-		private void FrmSelectDirectory_Activated(object sender, System.EventArgs e) {
-			// Activated fires every time the form regains focus, so browsing is reset to
-			// InitDirectory each time.
+		// このフォームが表示された時 ( 一度だけ )
+		private void FrmSelectDirectory_Shown(object sender, System.EventArgs e) {
 			if ( m_szInitDirectory.Length > 0 ) {
 				comboDrive.SetSelectDrive( m_szInitDirectory );
 				treeDirectory.SetSelectDirectory( m_szInitDirectory );
@@ -202,6 +205,7 @@ namespace nsSELTALIADirectoryControl {
 			this.treeDirectory.Size = new System.Drawing.Size(381, 295);
 			this.treeDirectory.TabIndex = 1;
 			this.treeDirectory.AfterSelectEvent += new nsSELTALIADirectoryControl.TelveFen.AfterSelectEventHandler(this.treeDirectory_AfterSelectEvent);
+			this.treeDirectory.ErrorEvent += new nsSELTALIADirectoryControl.TelveFen.ErrorEventHandler(this.control_ErrorEvent);
 			// 
 			// comboDrive
 			// 
@@ -215,6 +219,7 @@ namespace nsSELTALIADirectoryControl {
 			this.comboDrive.Size = new System.Drawing.Size(383, 20);
 			this.comboDrive.TabIndex = 0;
 			this.comboDrive.SelectedIndexEvent += new nsSELTALIADirectoryControl.SELTALIAComboDrive.SelectedIndexChangedEventHandler(this.comboDrive_SelectedIndexEvent);
+			this.comboDrive.ErrorEvent += new nsSELTALIADirectoryControl.SELTALIAComboDrive.ErrorEventHandler(this.control_ErrorEvent);
 			// 
 			// FrmSelectDirectory
 			// 
@@ -232,7 +237,7 @@ namespace nsSELTALIADirectoryControl {
 			this.ShowIcon = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "FrmSelectDirectory";
-			this.Activated += new System.EventHandler(this.FrmSelectDirectory_Activated);
+			this.Shown += new System.EventHandler(this.FrmSelectDirectory_Shown);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 

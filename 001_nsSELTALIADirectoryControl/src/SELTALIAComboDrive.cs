@@ -103,8 +103,7 @@ namespace nsSELTALIADirectoryControl {
 		// 選択中ドライブの取得、設定
 		public string SelectedDriveName {
 			get {
-				// m_iSelecedIndex is only reset by a selection change, so after a rebuild to a
-				// shorter list this lookup can run past the end of m_aszDrive.
+				// m_iSelecedIndex is reset by a selection change and by a rebuild of the list.
 				if ( m_iSelecedIndex >= 0 ) {
 					return m_aszDrive[m_iSelecedIndex];
 				} else {
@@ -129,6 +128,8 @@ namespace nsSELTALIADirectoryControl {
 		// 表示ドライブの設定
 		public void SetListAll(eListMode eMode) {
 			m_eListMode = eMode;
+			// 作り直したリストは未選択
+			m_iSelecedIndex = -1;
 			switch ( eMode ) {
 				case eListMode.OnlyDrive:
 					SetAllDrive();
@@ -312,6 +313,10 @@ namespace nsSELTALIADirectoryControl {
 						comboDrive.Items.Add( " \\\\" + aNetServer[i] + " (" + m_adtiDrive[nPoint].ToString() + ")" );
 						nPoint++;
 					}
+				} else {
+					// ドライブ画像の配列を作る
+					m_adtiDrive = new SELTALIADirectoryControlImage.TyDriveTypeImage[0];
+					m_aszDrive = new string[0];
 				}
 
 			} catch (System.Exception ex) {
@@ -454,19 +459,12 @@ namespace nsSELTALIADirectoryControl {
 						e.Bounds.Height );
 
 					gra.DrawString( szDrive , fFont , brShell, rcText );
-					gra.Dispose();
-					gra = null;
 				}
 
 			} catch (System.Exception ex) {
 				m_szErrorMessage = ex.Message;
 				// エラーイベント
 				OnErrorEvent(m_szErrorMessage);
-			} finally {
-				if ( gra != null ) {
-					gra.Dispose();
-					gra = null;
-				}
 			}
 		}
 

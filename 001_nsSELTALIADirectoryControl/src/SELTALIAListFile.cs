@@ -210,12 +210,12 @@ namespace nsSELTALIADirectoryControl
         /// </summary>
         public bool SetListFiles(String szDirectory)
         {
-            // The error message is not cleared here, so after a successful call it may still hold
-            // an earlier error.
             bool bRet = true;
 
             try
             {
+                ClearError();
+
                 // 指定したフォルダーのファイル一覧をリストに追加する
                 this.listFile.Items.Clear();
                 // The arrays are dropped before the folder is read, so after a failure or an empty

@@ -173,7 +173,7 @@ namespace nsSELTALIADirectoryControl
                     }
 
                     // 指定されているルートディレクトリ内のものであるか
-                    if ( m_szInitDirectory.Length > 0 && m_szInitDirectory.IndexOf( m_szRootDirectory ) >= 0 )
+                    if ( m_szInitDirectory.Length > 0 && m_szInitDirectory.StartsWith( m_szRootDirectory ) )
                     {
                         bValue = SetSelectDirectory( m_szInitDirectory );
                     }
@@ -364,20 +364,21 @@ namespace nsSELTALIADirectoryControl
                     if ( m_szRootDirectory.Length > 0 )
                     {
 
-                        // This is a substring test, not a prefix test. "D:\Root" matches both
-                        // "D:\Root\a" and "X:\D:\Root"; the Substring below assumes the root
-                        // really is the prefix.
-                        if ( szFullPath.IndexOf( m_szRootDirectory ) >= 0 )
+                        // ルートディレクトリで始まるパスのみ ( 以下の Substring は先頭一致が前提 )
+                        if ( szFullPath.StartsWith( m_szRootDirectory ) )
                         {
 
                             // 登録用ネームの取得
                             tnTemp = treeData.Nodes[0];
                             szRootDrive = m_szRootDirectory;
                             szRootDrive = nsSELTALIAFile.SELTALIAFile.CutFilenameEndBackSlash( szRootDrive );
-                            // Normalises to exactly one trailing backslash, so the remainder
+                            // Normalises to exactly one trailing separator, so the remainder
                             // starts at the first folder name. For root "C:\Data" and path
-                            // "C:\Data\a\b", the remainder is "a\b".
-                            szRootDrive += "\\";
+                            // "C:\Data\a\b", the remainder is "a\b"; a root "/" keeps its one.
+                            if ( !szRootDrive.EndsWith( System.IO.Path.DirectorySeparatorChar.ToString() ) )
+                            {
+                                szRootDrive += System.IO.Path.DirectorySeparatorChar;
+                            }
                             szBuilder = szRootDrive;
 
                             // 対象の展開
@@ -393,7 +394,7 @@ namespace nsSELTALIADirectoryControl
                             {
 
                                 // 次に当たるディレクトリ文字を検索する
-                                iValue = szValue.IndexOf( "\\" );
+                                iValue = szValue.IndexOf( System.IO.Path.DirectorySeparatorChar );
 
                                 if ( iValue < 0 )
                                 {
@@ -453,9 +454,7 @@ namespace nsSELTALIADirectoryControl
                                 {
 
                                     // The node has no children at all, so it is filled on the spot
-                                    // from tnTemp.Text. That text is a bare folder name for nodes
-                                    // below the root, so the listing is relative to the process
-                                    // working directory, not to the node's Tag.
+                                    // from its own folder ( its Tag ).
                                     iBack = SearchDirectoryTreeOne( tnTemp );
 
                                     if ( iBack > 0 )
@@ -579,7 +578,7 @@ namespace nsSELTALIADirectoryControl
                                 {
 
                                     // 次に当たるディレクトリ文字を検索する
-                                    iValue = szValue.IndexOf( "\\" );
+                                    iValue = szValue.IndexOf( System.IO.Path.DirectorySeparatorChar );
 
                                     // Unlike the rooted branch, this uses <= 0, so a remainder
                                     // that starts with a backslash ends the walk early.
@@ -768,7 +767,7 @@ namespace nsSELTALIADirectoryControl
             // 戻り値
             int iBackValue = 0;
 
-            string szDirectory = tnRoot.Text;
+            string szDirectory = ( string )tnRoot.Tag;
 
             try
             {
@@ -799,6 +798,8 @@ namespace nsSELTALIADirectoryControl
 
                     }
 
+                    iBackValue = szDirectories.Length;
+
                 }
 
             }
@@ -816,8 +817,7 @@ namespace nsSELTALIADirectoryControl
                 tnRoot.TreeView.EndUpdate();
             }
 
-            // Always 0, whether or not the listing succeeded, so the "iBack > 0" branches in
-            // SetSelectDirectory never run and a walk stops at a node with no children.
+            // The number of subfolders found; 0 on failure.
             return iBackValue;
 
         }
@@ -910,7 +910,7 @@ namespace nsSELTALIADirectoryControl
                 if ( tnCurrent == null )
                 {
                     // ローカルパスで来た場合
-                    if ( szRoot.Substring( 0, 2 ) != @"\\" )
+                    if ( !szRoot.StartsWith( @"\\" ) )
                     {
 
                         szRoot = nsSELTALIAFile.SELTALIAFile.CutFilenameEndBackSlash( szRoot );
@@ -1072,7 +1072,7 @@ namespace nsSELTALIADirectoryControl
                     szRoot = ( string )tnCurrent.Tag;
 
                     // ローカルパスで来た場合
-                    if ( szRoot.Substring( 0, 2 ) != @"\\" )
+                    if ( !szRoot.StartsWith( @"\\" ) )
                     {
 
                         szRoot = nsSELTALIAFile.SELTALIAFile.CutFilenameEndBackSlash( szRoot );
@@ -1269,6 +1269,7 @@ namespace nsSELTALIADirectoryControl
             // disk and any deeper expanded state under this node is discarded. The empty path is
             // ignored here because tnCurrent is non-null and the path is taken from its Tag.
             SetSubNode( ( TreeView )sender, e.Node, "" );
+            OnAfterExpandEvent( this, EventArgs.Empty );
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace VSizeDir
         {
             this.Text = "ディレクトリファイルサイズ取得プログラム VSizeDir for .NET Framework";
 
-            comboDrive.ListMode = SELTALIAComboDrive.eListMode.ExceptplHiddenLabelNoNetwork;
+            comboDrive.ListMode = SELTALIAComboDrive.eListMode.OnlyDrive;
             comboDrive.SetListAll();
         }
 
@@ -96,14 +96,14 @@ namespace VSizeDir
             // drives; the button caption names the action its next click will take.
             if (m_blAllDriveAndNetwork)
             {
-                comboDrive.ListMode = SELTALIAComboDrive.eListMode.ExceptplHiddenLabelNoNetwork;
+                comboDrive.ListMode = SELTALIAComboDrive.eListMode.OnlyDrive;
                 comboDrive.SetListAll();
                 btnAddDelNetwork.Text = "ネットワークを追加する";
                 m_blAllDriveAndNetwork = false;
             }
             else
             {
-                comboDrive.ListMode = SELTALIAComboDrive.eListMode.All;
+                comboDrive.ListMode = SELTALIAComboDrive.eListMode.DriveAndNetwork;
                 comboDrive.SetListAll();
                 btnAddDelNetwork.Text = "物理ドライブのみ";
                 m_blAllDriveAndNetwork = true;

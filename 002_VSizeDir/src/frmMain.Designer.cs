@@ -78,7 +78,7 @@ namespace VSizeDir
             // 
             // comboDrive
             // 
-            this.comboDrive.ListMode = nsSELTALIADirectoryControl.SELTALIAComboDrive.eListMode.ExceptplHiddenLabelNoNetwork;
+            this.comboDrive.ListMode = nsSELTALIADirectoryControl.SELTALIAComboDrive.eListMode.OnlyDrive;
             this.comboDrive.Location = new System.Drawing.Point(10, 34);
             this.comboDrive.Margin = new System.Windows.Forms.Padding(2);
             this.comboDrive.Name = "comboDrive";
