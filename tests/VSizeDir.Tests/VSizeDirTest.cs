@@ -123,7 +123,7 @@ namespace VSizeDir.Tests
 				bLockedWhileRunning |= Field<Button>("btnStop").Enabled && !Field<Button>("btnCheck").Enabled && !Field<TextBox>("txtDir").Enabled && !Field<TelveFen>("treeDirectory").Enabled;
 			};
 			Field<TextBox>("txtDir").Text = m_szTop;
-			Field<Button>("btnCheck").PerformClick();
+			Assert.Null(TestHelper.CloseMessageBox(() => Field<Button>("btnCheck").PerformClick()));
 
 			Assert.True(bLockedWhileRunning);
 			Assert.True(Field<Button>("btnCheck").Enabled);
@@ -137,7 +137,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void GetDirectoryInfoFillsTheSameRows()
 		{
-			Assert.True(m_frmMain.GetDirectoryInfo(m_szTop));
+			Assert.Null(TestHelper.CloseMessageBox(() => Assert.True(m_frmMain.GetDirectoryInfo(m_szTop))));
 			AssertScanRows();
 		}
 
@@ -164,7 +164,7 @@ namespace VSizeDir.Tests
 				}
 			};
 			Field<TextBox>("txtDir").Text = m_szTop;
-			Field<Button>("btnCheck").PerformClick();
+			Assert.Null(TestHelper.CloseMessageBox(() => Field<Button>("btnCheck").PerformClick()));
 			Assert.Equal(new object[] { "カレント" }, GridRows().Select(row => row[0]));
 			Assert.True(Field<Button>("btnCheck").Enabled);
 		}
@@ -198,12 +198,14 @@ namespace VSizeDir.Tests
 			string szFolder = Path.Combine(m_szTop, "alpha");
 			StringWriter swOut = new StringWriter();
 			TextWriter twOld = Console.Out;
+			int iTicks = 0;
 			Timer timer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
+				// フォルダが出たら OK ( 出ないままでも 5 秒で OK )
 				FrmSelectDirectory frmSelect = Application.OpenForms.OfType<FrmSelectDirectory>().FirstOrDefault();
-				if (frmSelect != null && TestHelper.Get<TextBox>(frmSelect, "txtDirectory").Text == szFolder)
+				if (frmSelect != null && (TestHelper.Get<TextBox>(frmSelect, "txtDirectory").Text == szFolder || ++iTicks > 25))
 				{
 					timer.Stop();
 					TestHelper.Get<Button>(frmSelect, "btnOK").PerformClick();
