@@ -154,7 +154,7 @@ namespace VSizeDir.Tests
 			tnRoot.Expand();
 			TreeNode tnLeaf = tnRoot.Nodes.Cast<TreeNode>().Single(node => node.Text == "leaf");
 			tnLeaf.Expand();
-			Assert.Equal(0, tnLeaf.Nodes.Count);
+			Assert.Empty(tnLeaf.Nodes);
 
 			// 作業ディレクトリにも同名のフォルダがある
 			Directory.CreateDirectory(At("leaf", "later", "last"));
