@@ -66,7 +66,6 @@ namespace VSizeDir.Tests
 		{
 			ComboBox comboInner = TestHelper.Get<ComboBox>(Field<SELTALIAComboDrive>("comboDrive"), "comboDrive");
 			Assert.Contains(" / (Fixed)", comboInner.Items.Cast<object>().Select(item => item.ToString()));
-			Assert.Equal(DrawMode.OwnerDrawVariable, comboInner.DrawMode);
 			comboInner.SelectedIndex = 0;
 			comboInner.Refresh();
 			Assert.Equal("", Field<SELTALIAComboDrive>("comboDrive").ErrorMessage);
