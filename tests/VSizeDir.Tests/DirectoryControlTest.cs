@@ -30,11 +30,6 @@ namespace VSizeDir.Tests
 			return control;
 		}
 
-		private static TreeView TreeOf(TelveFen treeDirectory)
-		{
-			return TestHelper.Get<TreeView>(treeDirectory, "treeData");
-		}
-
 		private string At(params string[] aszParts)
 		{
 			return Path.Combine(new[] { m_szRoot }.Concat(aszParts).ToArray());
@@ -85,7 +80,7 @@ namespace VSizeDir.Tests
 			Assert.True(treeDirectory.SetFont(fFont));
 			Assert.True(comboDrive.SetFont(fFont));
 			Assert.Equal(14F, TestHelper.Get<ListBox>(listFile, "listFile").Font.Size);
-			Assert.Equal(14F, TreeOf(treeDirectory).Font.Size);
+			Assert.Equal(14F, TestHelper.TreeOf(treeDirectory).Font.Size);
 			Assert.Equal(14F, TestHelper.Get<ComboBox>(comboDrive, "comboDrive").Font.Size);
 
 			string szEvent = null;
@@ -103,12 +98,12 @@ namespace VSizeDir.Tests
 		{
 			TelveFen treeDirectory = Hosted(new TelveFen(m_szRoot + "\\", At("sub", "deep")));
 			Assert.Equal(m_szRoot, treeDirectory.RootDirectory);
-			Assert.Equal(m_szRoot, TreeOf(treeDirectory).Nodes[0].Text);
+			Assert.Equal(m_szRoot, TestHelper.TreeOf(treeDirectory).Nodes[0].Text);
 			Assert.Equal(At("sub", "deep"), treeDirectory.SelectedDirectoryFull);
 			Assert.Equal("deep", treeDirectory.SelectedDirectory);
 
 			TelveFen treeRootOnly = Hosted(new TelveFen(m_szRoot));
-			Assert.Equal(new[] { "leaf", "sub" }, TreeOf(treeRootOnly).Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text).OrderBy(name => name));
+			Assert.Equal(new[] { "leaf", "sub" }, TestHelper.TreeOf(treeRootOnly).Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text).OrderBy(name => name));
 		}
 
 		[Fact]
@@ -120,7 +115,7 @@ namespace VSizeDir.Tests
 			object objSelected = null;
 			treeDirectory.AfterExpandEvent += (sender, e) => objExpanded = sender;
 			treeDirectory.AfterSelectEvent += (sender, e) => objSelected = sender;
-			TreeNode tnRoot = TreeOf(treeDirectory).Nodes[0];
+			TreeNode tnRoot = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			tnRoot.Expand();
 			TreeNode tnSub = tnRoot.Nodes.Cast<TreeNode>().Single(node => node.Text == "sub");
 			Assert.Equal(new[] { "読み込み中..." }, tnSub.Nodes.Cast<TreeNode>().Select(node => node.Text));
@@ -128,7 +123,7 @@ namespace VSizeDir.Tests
 			Assert.Same(treeDirectory, objExpanded);
 			Assert.Equal(new[] { At("sub", "deep") }, tnSub.Nodes.Cast<TreeNode>().Select(node => (string)node.Tag));
 
-			TreeOf(treeDirectory).SelectedNode = tnSub.Nodes[0];
+			TestHelper.TreeOf(treeDirectory).SelectedNode = tnSub.Nodes[0];
 			Assert.Same(treeDirectory, objSelected);
 			Assert.Equal(At("sub", "deep"), treeDirectory.SelectedDirectoryFull);
 		}
@@ -138,7 +133,7 @@ namespace VSizeDir.Tests
 		{
 			TelveFen treeDirectory = Hosted(new TelveFen());
 			Assert.True(treeDirectory.SetRoot());
-			TreeNode tnTop = TreeOf(treeDirectory).Nodes[0];
+			TreeNode tnTop = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			Assert.Equal("マイコンピュータ", tnTop.Text);
 			Assert.Equal(Directory.GetLogicalDrives(), tnTop.Nodes.Cast<TreeNode>().Select(node => (string)node.Tag));
 			tnTop.Expand();
@@ -150,7 +145,7 @@ namespace VSizeDir.Tests
 		public void SelectingBelowAChildlessNodeListsItsOwnFolder()
 		{
 			TelveFen treeDirectory = Hosted(new TelveFen(m_szRoot));
-			TreeNode tnRoot = TreeOf(treeDirectory).Nodes[0];
+			TreeNode tnRoot = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			tnRoot.Expand();
 			TreeNode tnLeaf = tnRoot.Nodes.Cast<TreeNode>().Single(node => node.Text == "leaf");
 			tnLeaf.Expand();
@@ -246,7 +241,7 @@ namespace VSizeDir.Tests
 
 			comboDrive.SelectedIndex = -1;
 			comboDrive.SelectedIndex = 0;
-			Assert.Equal("/", TreeOf(treeDirectory).Nodes[0].Text);
+			Assert.Equal("/", TestHelper.TreeOf(treeDirectory).Nodes[0].Text);
 		}
 
 		[Fact]

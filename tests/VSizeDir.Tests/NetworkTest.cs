@@ -50,7 +50,7 @@ namespace VSizeDir.Tests
 		{
 			TelveFen treeDirectory = new TelveFen();
 			Assert.True(treeDirectory.SetRootDirecotry(@"\\SRV"));
-			TreeNode tnRoot = TestHelper.Get<TreeView>(treeDirectory, "treeData").Nodes[0];
+			TreeNode tnRoot = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			Assert.Equal(@"\\SRV", tnRoot.Text);
 			Assert.Equal(new[] { "docs" }, tnRoot.Nodes.Cast<TreeNode>().Select(node => node.Text));
 			Assert.Equal(@"\\SRV\docs", tnRoot.Nodes[0].Tag);
@@ -71,7 +71,7 @@ namespace VSizeDir.Tests
 
 				comboDrive.SelectedIndex = 0;
 				comboDrive.SelectedIndex = comboDrive.DriveNames.Length - 1;
-				TreeNode tnRoot = TestHelper.Get<TreeView>(TestHelper.Get<TelveFen>(form, "treeDirectory"), "treeData").Nodes[0];
+				TreeNode tnRoot = TestHelper.TreeOf(TestHelper.Get<TelveFen>(form, "treeDirectory")).Nodes[0];
 				Assert.Equal(@"\\SRV", tnRoot.Text);
 				Assert.Equal(new[] { "docs" }, tnRoot.Nodes.Cast<TreeNode>().Select(node => node.Text));
 				Assert.Equal("", TestHelper.Get<Label>(form, "lblDriveTotalSize").Text);

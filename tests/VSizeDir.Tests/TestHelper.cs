@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using nsSELTALIADirectoryControl;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,6 +42,12 @@ namespace VSizeDir.Tests
 		public static object Call(object obj, string szName, params object[] aobjArgs)
 		{
 			return obj.GetType().GetMethod(szName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, aobjArgs);
+		}
+
+		// フォルダツリーの中の TreeView
+		public static TreeView TreeOf(TelveFen treeDirectory)
+		{
+			return Get<TreeView>(treeDirectory, "treeData");
 		}
 
 		// コントロールを表示中のフォームに載せる

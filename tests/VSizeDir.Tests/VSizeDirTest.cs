@@ -35,7 +35,7 @@ namespace VSizeDir.Tests
 
 		private TreeView Tree
 		{
-			get { return TestHelper.Get<TreeView>(Field<TelveFen>("treeDirectory"), "treeData"); }
+			get { return TestHelper.TreeOf(Field<TelveFen>("treeDirectory")); }
 		}
 
 		// グリッドの行 ( 名前 → 列の値 )
