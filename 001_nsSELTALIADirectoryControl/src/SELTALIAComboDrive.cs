@@ -286,8 +286,13 @@ namespace nsSELTALIADirectoryControl {
 				// ネットワークコンピュータ名一覧取得
 				bGetNetServer = nsSELTALIAWin32API.SELTALIAWin32API.GetNetServerName(szWorkgroup , ref nMaxDominCount, ref aNetServer );
 
-				// ネットワークコンピュータがあるかチェック
-				if ( bGetNetServer && nDriveCount > 0 ) {
+				// ネットワークコンピュータが取得できない時はドライブのみ
+				if ( !bGetNetServer ) {
+					aNetServer = new string[0];
+				}
+
+				// ドライブかネットワークコンピュータがあるかチェック
+				if ( nDriveCount + aNetServer.Length > 0 ) {
 
 					// Drives take the first slots and servers follow, so one array length covers
 					// both and nPoint walks across both loops.
@@ -459,6 +464,8 @@ namespace nsSELTALIADirectoryControl {
 						e.Bounds.Height );
 
 					gra.DrawString( szDrive , fFont , brShell, rcText );
+					fFont.Dispose();
+					brShell.Dispose();
 				}
 
 			} catch (System.Exception ex) {

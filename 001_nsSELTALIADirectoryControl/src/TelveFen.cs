@@ -181,9 +181,10 @@ namespace nsSELTALIADirectoryControl
                 }
                 else
                 {
-                    // ツリーのセットを行う
+                    // ツリーのセットを行う ( マイコンピュータのツリーから選ぶ )
                     if ( m_szInitDirectory.Length > 0 )
                     {
+                        SetRoot();
                         bValue = SetSelectDirectory( m_szInitDirectory );
                     }
                 }
@@ -384,8 +385,8 @@ namespace nsSELTALIADirectoryControl
                             // 対象の展開
                             tnTemp.Expand();
 
-                            // 対象を削除する
-                            szValue = szFullPath.Substring( szRootDrive.Length, szFullPath.Length - szRootDrive.Length );
+                            // 対象を削除する ( ルートそのものなら残りはなし )
+                            szValue = ( szFullPath.Length > szRootDrive.Length ) ? szFullPath.Substring( szRootDrive.Length, szFullPath.Length - szRootDrive.Length ) : "";
 
                             // Consumes one path segment per pass up to the last backslash. The
                             // final segment is matched after the loop so that it can become the

@@ -651,6 +651,7 @@ namespace VSizeDir
             catch (Exception err)
             {
                 DispMessage("エラー：" + err.Message);
+                blReturn = false;
             }
 
             return blReturn;
@@ -827,7 +828,7 @@ namespace VSizeDir
                                 arrTotalCount[iArrIndex].Copy(cTotalCountCur);
                                 iArrIndex++;
                             }
-                            else
+                            else if (blRecursive == true)
                             {
                                 // Below the top level, children add directly into the caller's
                                 // counter, because only the top level has grid rows.

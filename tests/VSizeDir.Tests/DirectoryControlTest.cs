@@ -104,6 +104,16 @@ namespace VSizeDir.Tests
 
 			TelveFen treeRootOnly = Hosted(new TelveFen(m_szRoot));
 			Assert.Equal(new[] { "leaf", "sub" }, TestHelper.TreeOf(treeRootOnly).Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text).OrderBy(name => name));
+
+			// ルートと同じ初期フォルダはルートを選ぶ
+			TelveFen treeSame = Hosted(new TelveFen(m_szRoot, m_szRoot));
+			Assert.Equal("", treeSame.ErrorMessage);
+			Assert.Equal(m_szRoot, treeSame.SelectedDirectoryFull);
+
+			// ルートなしの初期フォルダはマイコンピュータのツリーから選ぶ
+			TelveFen treeNoRoot = Hosted(new TelveFen("", At("sub", "deep")));
+			Assert.Equal("マイコンピュータ", TestHelper.TreeOf(treeNoRoot).Nodes[0].Text);
+			Assert.Equal(At("sub", "deep"), treeNoRoot.SelectedDirectoryFull);
 		}
 
 		[Fact]

@@ -88,7 +88,7 @@ namespace VSizeDir.Tests
 		}
 
 		[Fact]
-		public void AFailedComputerListLeavesNoDrivesBehind()
+		public void AFailedComputerListStillListsTheDrives()
 		{
 			Environment.SetEnvironmentVariable("NETAPI32_NETWORK", Path.Combine(m_szNetwork, "missing"));
 			frmMain form = new frmMain();
@@ -96,11 +96,11 @@ namespace VSizeDir.Tests
 			try
 			{
 				TestHelper.Get<Button>(form, "btnAddDelNetwork").PerformClick();
-				Assert.Empty(TestHelper.Get<SELTALIAComboDrive>(form, "comboDrive").DriveNames);
+				Assert.Equal(Directory.GetLogicalDrives(), TestHelper.Get<SELTALIAComboDrive>(form, "comboDrive").DriveNames);
 
 				TestHelper.Get<TextBox>(form, "txtDir").Text = m_szNetwork;
 				TestHelper.Get<Button>(form, "btnSetDirectoryControl").PerformClick();
-				Assert.Equal("", TestHelper.Get<SELTALIAComboDrive>(form, "comboDrive").SelectedDriveName);
+				Assert.Equal("/", TestHelper.Get<SELTALIAComboDrive>(form, "comboDrive").SelectedDriveName);
 			}
 			finally
 			{
