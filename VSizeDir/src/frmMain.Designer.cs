@@ -5,7 +5,7 @@ namespace VSizeDir
         private C1.Win.C1FlexGrid.C1FlexGrid gridResult;
         private nsSELTALIADirectoryControl.SELTALIAListFile listFile;
         private nsSELTALIADirectoryControl.SELTALIAComboDrive comboDrive;
-        private nsSELTALIADirectoryControl.TelveFen treeDirectory;
+        private nsSELTALIADirectoryControl.SELTALIATreeDirectory treeDirectory;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -29,7 +29,7 @@ namespace VSizeDir
             this.txtDir = new System.Windows.Forms.TextBox();
             this.btnEnd = new System.Windows.Forms.Button();
             this.comboDrive = new nsSELTALIADirectoryControl.SELTALIAComboDrive();
-            this.treeDirectory = new nsSELTALIADirectoryControl.TelveFen();
+            this.treeDirectory = new nsSELTALIADirectoryControl.SELTALIATreeDirectory();
             this.listFile = new nsSELTALIADirectoryControl.SELTALIAListFile();
             this.gridResult = new C1.Win.C1FlexGrid.C1FlexGrid();
             this.btnCheck = new System.Windows.Forms.Button();
@@ -97,7 +97,7 @@ namespace VSizeDir
             this.treeDirectory.RootDirectory = "";
             this.treeDirectory.Size = new System.Drawing.Size(378, 231);
             this.treeDirectory.TabIndex = 2;
-            this.treeDirectory.AfterSelectEvent += new nsSELTALIADirectoryControl.TelveFen.AfterSelectEventHandler(this.treeDirectory_AfterSelectEvent);
+            this.treeDirectory.AfterSelectEvent += new nsSELTALIADirectoryControl.SELTALIATreeDirectory.AfterSelectEventHandler(this.treeDirectory_AfterSelectEvent);
             // 
             // listFile
             // 

@@ -136,7 +136,7 @@ namespace VSizeDir
 
         private void treeDirectory_AfterSelectEvent(object sender, EventArgs e)
         {
-            string szName = ((TelveFen)sender).SelectedDirectoryFull;
+            string szName = ((SELTALIATreeDirectory)sender).SelectedDirectoryFull;
             if (szName.Length > 0)
             {
                 listFile.SetListFiles(szName);

@@ -14,7 +14,7 @@ namespace nsSELTALIADirectoryControl {
 		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.Button btnOK;
 		private SELTALIAComboDrive comboDrive;
-		private TelveFen treeDirectory;
+		private SELTALIATreeDirectory treeDirectory;
 		private System.Windows.Forms.TextBox txtDirectory;
 		private System.ComponentModel.IContainer components;
 
@@ -156,7 +156,7 @@ namespace nsSELTALIADirectoryControl {
 			this.txtDirectory = new System.Windows.Forms.TextBox();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnOK = new System.Windows.Forms.Button();
-			this.treeDirectory = new nsSELTALIADirectoryControl.TelveFen();
+			this.treeDirectory = new nsSELTALIADirectoryControl.SELTALIATreeDirectory();
 			this.comboDrive = new nsSELTALIADirectoryControl.SELTALIAComboDrive();
 			this.SuspendLayout();
 			// 
@@ -204,8 +204,8 @@ namespace nsSELTALIADirectoryControl {
 			this.treeDirectory.RootDirectory = "";
 			this.treeDirectory.Size = new System.Drawing.Size(381, 295);
 			this.treeDirectory.TabIndex = 1;
-			this.treeDirectory.AfterSelectEvent += new nsSELTALIADirectoryControl.TelveFen.AfterSelectEventHandler(this.treeDirectory_AfterSelectEvent);
-			this.treeDirectory.ErrorEvent += new nsSELTALIADirectoryControl.TelveFen.ErrorEventHandler(this.control_ErrorEvent);
+			this.treeDirectory.AfterSelectEvent += new nsSELTALIADirectoryControl.SELTALIATreeDirectory.AfterSelectEventHandler(this.treeDirectory_AfterSelectEvent);
+			this.treeDirectory.ErrorEvent += new nsSELTALIADirectoryControl.SELTALIATreeDirectory.ErrorEventHandler(this.control_ErrorEvent);
 			// 
 			// comboDrive
 			// 

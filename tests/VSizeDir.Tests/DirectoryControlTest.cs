@@ -74,7 +74,7 @@ namespace VSizeDir.Tests
 		{
 			Font fFont = new Font(FontFamily.GenericSansSerif, 14F);
 			SELTALIAListFile listFile = new SELTALIAListFile();
-			TelveFen treeDirectory = new TelveFen();
+			SELTALIATreeDirectory treeDirectory = new SELTALIATreeDirectory();
 			SELTALIAComboDrive comboDrive = new SELTALIAComboDrive();
 			Assert.True(listFile.SetFont(fFont));
 			Assert.True(treeDirectory.SetFont(fFont));
@@ -96,22 +96,22 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void TreeConstructorsRootTheTreeAndSelectTheInitialFolder()
 		{
-			TelveFen treeDirectory = Hosted(new TelveFen(m_szRoot + "\\", At("sub", "deep")));
+			SELTALIATreeDirectory treeDirectory = Hosted(new SELTALIATreeDirectory(m_szRoot + "\\", At("sub", "deep")));
 			Assert.Equal(m_szRoot, treeDirectory.RootDirectory);
 			Assert.Equal(m_szRoot, TestHelper.TreeOf(treeDirectory).Nodes[0].Text);
 			Assert.Equal(At("sub", "deep"), treeDirectory.SelectedDirectoryFull);
 			Assert.Equal("deep", treeDirectory.SelectedDirectory);
 
-			TelveFen treeRootOnly = Hosted(new TelveFen(m_szRoot));
+			SELTALIATreeDirectory treeRootOnly = Hosted(new SELTALIATreeDirectory(m_szRoot));
 			Assert.Equal(new[] { "leaf", "sub" }, TestHelper.TreeOf(treeRootOnly).Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text).OrderBy(name => name));
 
 			// ルートと同じ初期フォルダはルートを選ぶ
-			TelveFen treeSame = Hosted(new TelveFen(m_szRoot, m_szRoot));
+			SELTALIATreeDirectory treeSame = Hosted(new SELTALIATreeDirectory(m_szRoot, m_szRoot));
 			Assert.Equal("", treeSame.ErrorMessage);
 			Assert.Equal(m_szRoot, treeSame.SelectedDirectoryFull);
 
 			// ルートなしの初期フォルダはマイコンピュータのツリーから選ぶ
-			TelveFen treeNoRoot = Hosted(new TelveFen("", At("sub", "deep")));
+			SELTALIATreeDirectory treeNoRoot = Hosted(new SELTALIATreeDirectory("", At("sub", "deep")));
 			Assert.Equal("マイコンピュータ", TestHelper.TreeOf(treeNoRoot).Nodes[0].Text);
 			Assert.Equal(At("sub", "deep"), treeNoRoot.SelectedDirectoryFull);
 		}
@@ -119,7 +119,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void ExpandingANodeLoadsItsSubfoldersAndRaisesTheEvents()
 		{
-			TelveFen treeDirectory = Hosted(new TelveFen());
+			SELTALIATreeDirectory treeDirectory = Hosted(new SELTALIATreeDirectory());
 			Assert.True(treeDirectory.SetRootDirecotry(m_szRoot));
 			object objExpanded = null;
 			object objSelected = null;
@@ -141,7 +141,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void MyComputerTreeListsTheDrivesAndSelectsAPath()
 		{
-			TelveFen treeDirectory = Hosted(new TelveFen());
+			SELTALIATreeDirectory treeDirectory = Hosted(new SELTALIATreeDirectory());
 			Assert.True(treeDirectory.SetRoot());
 			TreeNode tnTop = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			Assert.Equal("マイコンピュータ", tnTop.Text);
@@ -154,7 +154,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void SelectingBelowAChildlessNodeListsItsOwnFolder()
 		{
-			TelveFen treeDirectory = Hosted(new TelveFen(m_szRoot));
+			SELTALIATreeDirectory treeDirectory = Hosted(new SELTALIATreeDirectory(m_szRoot));
 			TreeNode tnRoot = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			tnRoot.Expand();
 			TreeNode tnLeaf = tnRoot.Nodes.Cast<TreeNode>().Single(node => node.Text == "leaf");
@@ -183,10 +183,10 @@ namespace VSizeDir.Tests
 		{
 			// ルートを含むがルートで始まらないパス ( ルート以降を切り取ると "sub" になる )
 			string szOutside = "x" + m_szRoot + "sub";
-			TelveFen treeInit = Hosted(new TelveFen(m_szRoot, szOutside));
+			SELTALIATreeDirectory treeInit = Hosted(new SELTALIATreeDirectory(m_szRoot, szOutside));
 			Assert.NotEqual(At("sub"), treeInit.SelectedDirectoryFull);
 
-			TelveFen treeDirectory = Hosted(new TelveFen(m_szRoot, At("leaf")));
+			SELTALIATreeDirectory treeDirectory = Hosted(new SELTALIATreeDirectory(m_szRoot, At("leaf")));
 			Assert.True(treeDirectory.SetSelectDirectory(szOutside));
 			Assert.Equal(At("leaf"), treeDirectory.SelectedDirectoryFull);
 		}
@@ -194,7 +194,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void TreeReportsASelectionWithoutATree()
 		{
-			TelveFen treeDirectory = new TelveFen();
+			SELTALIATreeDirectory treeDirectory = new SELTALIATreeDirectory();
 			string szEvent = null;
 			treeDirectory.ErrorEvent += szMessage => szEvent = szMessage;
 			Assert.False(treeDirectory.SetSelectDirectory(m_szRoot));
@@ -230,7 +230,7 @@ namespace VSizeDir.Tests
 		{
 			FrmSelectDirectory frmSelect = Dialog(new FrmSelectDirectory(At("sub")));
 			SELTALIAComboDrive comboDrive = TestHelper.Get<SELTALIAComboDrive>(frmSelect, "comboDrive");
-			TelveFen treeDirectory = TestHelper.Get<TelveFen>(frmSelect, "treeDirectory");
+			SELTALIATreeDirectory treeDirectory = TestHelper.Get<SELTALIATreeDirectory>(frmSelect, "treeDirectory");
 			TextBox txtDirectory = TestHelper.Get<TextBox>(frmSelect, "txtDirectory");
 			Assert.Equal(At("sub"), frmSelect.InitDirectory);
 			Assert.Equal("/", comboDrive.SelectedDriveName);

@@ -48,7 +48,7 @@ namespace VSizeDir.Tests
 		[Fact]
 		public void TreeRootedAtAComputerListsItsVisibleShares()
 		{
-			TelveFen treeDirectory = new TelveFen();
+			SELTALIATreeDirectory treeDirectory = new SELTALIATreeDirectory();
 			Assert.True(treeDirectory.SetRootDirecotry(@"\\SRV"));
 			TreeNode tnRoot = TestHelper.TreeOf(treeDirectory).Nodes[0];
 			Assert.Equal(@"\\SRV", tnRoot.Text);
@@ -71,7 +71,7 @@ namespace VSizeDir.Tests
 
 				comboDrive.SelectedIndex = 0;
 				comboDrive.SelectedIndex = comboDrive.DriveNames.Length - 1;
-				TreeNode tnRoot = TestHelper.TreeOf(TestHelper.Get<TelveFen>(form, "treeDirectory")).Nodes[0];
+				TreeNode tnRoot = TestHelper.TreeOf(TestHelper.Get<SELTALIATreeDirectory>(form, "treeDirectory")).Nodes[0];
 				Assert.Equal(@"\\SRV", tnRoot.Text);
 				Assert.Equal(new[] { "docs" }, tnRoot.Nodes.Cast<TreeNode>().Select(node => node.Text));
 				Assert.Equal("", TestHelper.Get<Label>(form, "lblDriveTotalSize").Text);

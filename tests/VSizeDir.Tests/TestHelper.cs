@@ -45,7 +45,7 @@ namespace VSizeDir.Tests
 		}
 
 		// フォルダツリーの中の TreeView
-		public static TreeView TreeOf(TelveFen treeDirectory)
+		public static TreeView TreeOf(SELTALIATreeDirectory treeDirectory)
 		{
 			return Get<TreeView>(treeDirectory, "treeData");
 		}

@@ -35,7 +35,7 @@ namespace VSizeDir.Tests
 
 		private TreeView Tree
 		{
-			get { return TestHelper.TreeOf(Field<TelveFen>("treeDirectory")); }
+			get { return TestHelper.TreeOf(Field<SELTALIATreeDirectory>("treeDirectory")); }
 		}
 
 		// グリッドの行 ( 名前 → 列の値 )
@@ -106,11 +106,11 @@ namespace VSizeDir.Tests
 			Field<TextBox>("txtDir").Text = Path.Combine(m_szTop, "alpha", "deep");
 			Field<Button>("btnSetDirectoryControl").PerformClick();
 			Assert.Equal("/", Field<SELTALIAComboDrive>("comboDrive").SelectedDriveName);
-			Assert.Equal(Path.Combine(m_szTop, "alpha", "deep"), Field<TelveFen>("treeDirectory").SelectedDirectoryFull);
+			Assert.Equal(Path.Combine(m_szTop, "alpha", "deep"), Field<SELTALIATreeDirectory>("treeDirectory").SelectedDirectoryFull);
 
 			Field<TextBox>("txtDir").Text = Path.Combine(m_szTop, "beta", "missing");
 			Field<Button>("btnSetDirectoryControl").PerformClick();
-			Assert.Equal(Path.Combine(m_szTop, "beta"), Field<TelveFen>("treeDirectory").SelectedDirectoryFull);
+			Assert.Equal(Path.Combine(m_szTop, "beta"), Field<SELTALIATreeDirectory>("treeDirectory").SelectedDirectoryFull);
 		}
 
 		[Fact]
@@ -119,7 +119,7 @@ namespace VSizeDir.Tests
 			bool bLockedWhileRunning = false;
 			Field<Label>("lblCurDirectory").TextChanged += delegate
 			{
-				bLockedWhileRunning |= Field<Button>("btnStop").Enabled && !Field<Button>("btnCheck").Enabled && !Field<TextBox>("txtDir").Enabled && !Field<TelveFen>("treeDirectory").Enabled;
+				bLockedWhileRunning |= Field<Button>("btnStop").Enabled && !Field<Button>("btnCheck").Enabled && !Field<TextBox>("txtDir").Enabled && !Field<SELTALIATreeDirectory>("treeDirectory").Enabled;
 			};
 			Field<TextBox>("txtDir").Text = m_szTop;
 			Assert.Null(TestHelper.CloseMessageBox(() => Field<Button>("btnCheck").PerformClick()));

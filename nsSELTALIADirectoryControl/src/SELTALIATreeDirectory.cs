@@ -8,10 +8,10 @@ using nsSELTALIAWin32API;
 namespace nsSELTALIADirectoryControl
 {
     /// <summary>
-    /// TelveFen Control
+    /// SELTALIATreeDirectory Control
     /// 更新 2013/10/26
     /// </summary>
-    public partial class TelveFen : UserControl
+    public partial class SELTALIATreeDirectory : UserControl
     {
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace nsSELTALIADirectoryControl
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        public TelveFen()
+        public SELTALIATreeDirectory()
         {
             InitializeComponent();
         }
@@ -65,7 +65,7 @@ namespace nsSELTALIADirectoryControl
         /// コンストラクタ
         /// </summary>
         /// <param name="szRootDirectory">ルートとするディレクトリ</param>
-        public TelveFen( string szRootDirectory )
+        public SELTALIATreeDirectory( string szRootDirectory )
         {
 
             InitializeComponent();
@@ -82,7 +82,7 @@ namespace nsSELTALIADirectoryControl
         /// </summary>
         /// <param name="szRootDirectory">ルートとするディレクトリ</param>
         /// <param name="szInitDirctory">初期化表示するディレクトリ</param>
-        public TelveFen( string szRootDirectory, string szInitDirctory )
+        public SELTALIATreeDirectory( string szRootDirectory, string szInitDirctory )
         {
 
             InitializeComponent();
@@ -1236,7 +1236,7 @@ namespace nsSELTALIADirectoryControl
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void TelveFen_Layout( object sender, LayoutEventArgs e )
+        private void SELTALIATreeDirectory_Layout( object sender, LayoutEventArgs e )
         {
 
             // Keeps the tree filling the control. Height is written back so the control follows

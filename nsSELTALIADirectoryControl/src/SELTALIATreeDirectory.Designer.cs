@@ -1,6 +1,6 @@
 namespace nsSELTALIADirectoryControl
 {
-    partial class TelveFen
+    partial class SELTALIATreeDirectory
     {
         /// <summary>
         /// 必要なデザイナー変数です。
@@ -42,15 +42,15 @@ namespace nsSELTALIADirectoryControl
             this.treeData.AfterExpand += new System.Windows.Forms.TreeViewEventHandler( this.treeData_AfterExpand );
             this.treeData.AfterSelect += new System.Windows.Forms.TreeViewEventHandler( this.treeData_AfterSelect );
             // 
-            // TelveFen
+            // SELTALIATreeDirectory
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF( 6F, 12F );
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add( this.treeData );
             this.Margin = new System.Windows.Forms.Padding( 2 );
-            this.Name = "TelveFen";
+            this.Name = "SELTALIATreeDirectory";
             this.Size = new System.Drawing.Size( 447, 441 );
-            this.Layout += new System.Windows.Forms.LayoutEventHandler( this.TelveFen_Layout );
+            this.Layout += new System.Windows.Forms.LayoutEventHandler( this.SELTALIATreeDirectory_Layout );
             this.ResumeLayout( false );
 
         }
