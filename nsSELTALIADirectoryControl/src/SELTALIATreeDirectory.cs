@@ -262,8 +262,8 @@ namespace nsSELTALIADirectoryControl
                 // Drive nodes have no Tag on this top node, so SelectedDirectoryFull returns null
                 // when it is selected.
                 TreeNode tnCurrent = treeData.Nodes.Add( "マイコンピュータ" );
-                tnCurrent.ImageIndex = 0;
-                tnCurrent.SelectedImageIndex = 0;
+                tnCurrent.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Computer;
+                tnCurrent.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Computer;
 
                 string[] szDrives = System.IO.Directory.GetLogicalDrives();
 
@@ -792,8 +792,8 @@ namespace nsSELTALIADirectoryControl
 
                         szOne = System.IO.Path.GetFileName( sdir );
                         tnNew = tnRoot.Nodes.Add( szOne );
-                        tnNew.ImageIndex = 8;
-                        tnNew.SelectedImageIndex = 9;
+                        tnNew.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                        tnNew.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                         tnNew.Tag = sdir;
                         tnNew.Nodes.Add( "読み込み中..." );
 
@@ -931,8 +931,8 @@ namespace nsSELTALIADirectoryControl
                             tvData.Nodes.Clear();
 
                             tnNew = tvData.Nodes.Add( szRoot );
-                            tnNew.ImageIndex = 8;
-                            tnNew.SelectedImageIndex = 9;
+                            tnNew.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                            tnNew.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                             tnNew.Tag = szRoot;
 
                             // 初期位置
@@ -946,8 +946,8 @@ namespace nsSELTALIADirectoryControl
                                     szDirectory = System.IO.Path.GetFileName( szSaveDirectory );
 
                                     tnDelete = tnNew.Nodes.Add( szDirectory );
-                                    tnDelete.ImageIndex = 8;
-                                    tnDelete.SelectedImageIndex = 9;
+                                    tnDelete.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnDelete.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                                     tnDelete.Tag = szSaveDirectory;
 
                                     tnDelete.Nodes.Add( "読み込み中..." );
@@ -986,8 +986,8 @@ namespace nsSELTALIADirectoryControl
                             tvData.Nodes.Clear();
 
                             tnNew = tvData.Nodes.Add( szRoot );
-                            tnNew.ImageIndex = 8;
-                            tnNew.SelectedImageIndex = 9;
+                            tnNew.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                            tnNew.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                             tnNew.Tag = szRoot;
 
                             // 初期位置
@@ -1001,8 +1001,8 @@ namespace nsSELTALIADirectoryControl
                                     szDirectory = System.IO.Path.GetFileName( szSaveDirectory );
 
                                     tnDelete = tnNew.Nodes.Add( szDirectory );
-                                    tnDelete.ImageIndex = 8;
-                                    tnDelete.SelectedImageIndex = 9;
+                                    tnDelete.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnDelete.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                                     tnDelete.Tag = szSaveDirectory;
 
                                     tnDelete.Nodes.Add( "読み込み中..." );
@@ -1028,8 +1028,8 @@ namespace nsSELTALIADirectoryControl
                         tvData.Nodes.Clear();
 
                         tnNew = tvData.Nodes.Add( szRoot );
-                        tnNew.ImageIndex = 13;
-                        tnNew.SelectedImageIndex = 13;
+                        tnNew.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkComputer;
+                        tnNew.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkComputer;
                         tnNew.Tag = szRoot;
                         m_szRootDirectory = szRoot;
 
@@ -1049,8 +1049,8 @@ namespace nsSELTALIADirectoryControl
                                 {
 
                                     tnDeleteNetwork = tnNew.Nodes.Add( szSaveDirectory );
-                                    tnDeleteNetwork.ImageIndex = 10;
-                                    tnDeleteNetwork.SelectedImageIndex = 10;
+                                    tnDeleteNetwork.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnDeleteNetwork.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
                                     // Share nodes get the full UNC path as Tag, e.g. "\\srv" + "\"
                                     // + "docs" = "\\srv\docs". When such a node is expanded, that
                                     // Tag takes the "\\server\share" branch above.
@@ -1105,8 +1105,8 @@ namespace nsSELTALIADirectoryControl
                                     szDirectory = System.IO.Path.GetFileName( szOriginal );
 
                                     tnDeleteEx = tnNew.Nodes.Add( szDirectory );
-                                    tnDeleteEx.ImageIndex = 8;
-                                    tnDeleteEx.SelectedImageIndex = 9;
+                                    tnDeleteEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnDeleteEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                                     tnDeleteEx.Tag = szOriginal;
 
                                     tnDeleteEx.Nodes.Add( "読み込み中..." );
@@ -1153,8 +1153,8 @@ namespace nsSELTALIADirectoryControl
                                     szDirectory = System.IO.Path.GetFileName( szOriginal );
 
                                     tnDeleteEx = tnNew.Nodes.Add( szDirectory );
-                                    tnDeleteEx.ImageIndex = 8;
-                                    tnDeleteEx.SelectedImageIndex = 9;
+                                    tnDeleteEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnDeleteEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
                                     tnDeleteEx.Tag = szOriginal;
 
                                     tnDeleteEx.Nodes.Add( "読み込み中..." );
@@ -1193,8 +1193,8 @@ namespace nsSELTALIADirectoryControl
                                 {
 
                                     tnDeleteNetworkEx = tnNew.Nodes.Add( szSaveDirectory );
-                                    tnDeleteNetworkEx.ImageIndex = 10;
-                                    tnDeleteNetworkEx.SelectedImageIndex = 10;
+                                    tnDeleteNetworkEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnDeleteNetworkEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
                                     tnDeleteNetworkEx.Tag = szRoot + @"\" + szSaveDirectory;
 
                                     tnDeleteNetworkEx.Nodes.Add( "読み込み中..." );
