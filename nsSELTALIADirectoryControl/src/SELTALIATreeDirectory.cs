@@ -887,18 +887,18 @@ namespace nsSELTALIADirectoryControl
             TreeNode tnNew;
 
             string[] arrDirectorys;
-            TreeNode tnDelete;
+            TreeNode tnChild;
 
             string[] arrDirectorysEx;
-            TreeNode tnDeleteEx;
+            TreeNode tnChildEx;
 
             string[] arrSlashs;
 
             string[] arrDirectorysNetwork = null;
-            TreeNode tnDeleteNetwork;
+            TreeNode tnChildNetwork;
 
             string[] arrDirectorysNetworkEx = null;
-            TreeNode tnDeleteNetworkEx;
+            TreeNode tnChildNetworkEx;
 
             try
             {
@@ -945,12 +945,12 @@ namespace nsSELTALIADirectoryControl
 
                                     szDirectory = System.IO.Path.GetFileName( szSaveDirectory );
 
-                                    tnDelete = tnNew.Nodes.Add( szDirectory );
-                                    tnDelete.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
-                                    tnDelete.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
-                                    tnDelete.Tag = szSaveDirectory;
+                                    tnChild = tnNew.Nodes.Add( szDirectory );
+                                    tnChild.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnChild.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
+                                    tnChild.Tag = szSaveDirectory;
 
-                                    tnDelete.Nodes.Add( "読み込み中..." );
+                                    tnChild.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
@@ -1000,12 +1000,12 @@ namespace nsSELTALIADirectoryControl
 
                                     szDirectory = System.IO.Path.GetFileName( szSaveDirectory );
 
-                                    tnDelete = tnNew.Nodes.Add( szDirectory );
-                                    tnDelete.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
-                                    tnDelete.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
-                                    tnDelete.Tag = szSaveDirectory;
+                                    tnChild = tnNew.Nodes.Add( szDirectory );
+                                    tnChild.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnChild.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
+                                    tnChild.Tag = szSaveDirectory;
 
-                                    tnDelete.Nodes.Add( "読み込み中..." );
+                                    tnChild.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
@@ -1048,15 +1048,15 @@ namespace nsSELTALIADirectoryControl
                                 foreach ( string szSaveDirectory in arrDirectorysNetwork )
                                 {
 
-                                    tnDeleteNetwork = tnNew.Nodes.Add( szSaveDirectory );
-                                    tnDeleteNetwork.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
-                                    tnDeleteNetwork.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnChildNetwork = tnNew.Nodes.Add( szSaveDirectory );
+                                    tnChildNetwork.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnChildNetwork.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
                                     // Share nodes get the full UNC path as Tag, e.g. "\\srv" + "\"
                                     // + "docs" = "\\srv\docs". When such a node is expanded, that
                                     // Tag takes the "\\server\share" branch above.
-                                    tnDeleteNetwork.Tag = szRoot + @"\" + szSaveDirectory;
+                                    tnChildNetwork.Tag = szRoot + @"\" + szSaveDirectory;
 
-                                    tnDeleteNetwork.Nodes.Add( "読み込み中..." );
+                                    tnChildNetwork.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
@@ -1104,12 +1104,12 @@ namespace nsSELTALIADirectoryControl
 
                                     szDirectory = System.IO.Path.GetFileName( szOriginal );
 
-                                    tnDeleteEx = tnNew.Nodes.Add( szDirectory );
-                                    tnDeleteEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
-                                    tnDeleteEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
-                                    tnDeleteEx.Tag = szOriginal;
+                                    tnChildEx = tnNew.Nodes.Add( szDirectory );
+                                    tnChildEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnChildEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
+                                    tnChildEx.Tag = szOriginal;
 
-                                    tnDeleteEx.Nodes.Add( "読み込み中..." );
+                                    tnChildEx.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
@@ -1152,12 +1152,12 @@ namespace nsSELTALIADirectoryControl
 
                                     szDirectory = System.IO.Path.GetFileName( szOriginal );
 
-                                    tnDeleteEx = tnNew.Nodes.Add( szDirectory );
-                                    tnDeleteEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
-                                    tnDeleteEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
-                                    tnDeleteEx.Tag = szOriginal;
+                                    tnChildEx = tnNew.Nodes.Add( szDirectory );
+                                    tnChildEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Close;
+                                    tnChildEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.Open;
+                                    tnChildEx.Tag = szOriginal;
 
-                                    tnDeleteEx.Nodes.Add( "読み込み中..." );
+                                    tnChildEx.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
@@ -1192,12 +1192,12 @@ namespace nsSELTALIADirectoryControl
                                 foreach ( string szSaveDirectory in arrDirectorysNetworkEx )
                                 {
 
-                                    tnDeleteNetworkEx = tnNew.Nodes.Add( szSaveDirectory );
-                                    tnDeleteNetworkEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
-                                    tnDeleteNetworkEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
-                                    tnDeleteNetworkEx.Tag = szRoot + @"\" + szSaveDirectory;
+                                    tnChildNetworkEx = tnNew.Nodes.Add( szSaveDirectory );
+                                    tnChildNetworkEx.ImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnChildNetworkEx.SelectedImageIndex = (int)SELTALIADirectoryControlImage.TyDriveTypeImage.NetworkFolder;
+                                    tnChildNetworkEx.Tag = szRoot + @"\" + szSaveDirectory;
 
-                                    tnDeleteNetworkEx.Nodes.Add( "読み込み中..." );
+                                    tnChildNetworkEx.Nodes.Add( "読み込み中..." );
 
                                 }
                             }
