@@ -688,7 +688,7 @@ namespace VSizeDir
                     cTotalCount.Clear();
                     ClearGridData();
 
-                    bool blRetDrive = GetDriveTotalSize(szFullPath, ref lTotalSize, ref lTotalFreeSize);
+                    GetDriveTotalSize(szFullPath, ref lTotalSize, ref lTotalFreeSize);
                 }
 
                 System.IO.DirectoryInfo currentDirectory = new System.IO.DirectoryInfo(szFullPath);

@@ -317,12 +317,9 @@ namespace nsSELTALIADirectoryControl
         public bool SetRootDirecotry( string szFullPath )
         {
 
-            bool bRetBool = true;
-
             // Builds a fresh tree under the given path and updates m_szRootDirectory. It does not
             // raise ErrorEvent on failure; check ErrorMessage.
-            bool bRetValue = SetSubNode( treeData, null, szFullPath );
-            bRetBool = bRetValue;
+            bool bRetBool = SetSubNode( treeData, null, szFullPath );
 
             return bRetBool;
 
@@ -359,8 +356,6 @@ namespace nsSELTALIADirectoryControl
                     szRootDrive = System.IO.Path.GetPathRoot( szFullPath );
 
                     ClearError();
-
-                    TreeNode tnTop;
 
                     if ( m_szRootDirectory.Length > 0 )
                     {
@@ -556,8 +551,7 @@ namespace nsSELTALIADirectoryControl
                         foreach ( TreeNode tnOne in ( this.treeData.Nodes[0].Nodes ) )
                         {
 
-                            tnTop = ( TreeNode )tnOne;
-                            tnTemp = tnTop;
+                            tnTemp = tnOne;
 
                             // 存在したら
                             if ( szRootDrive.ToUpper() == tnTemp.Text.ToUpper() )
