@@ -510,10 +510,10 @@ namespace nsSELTALIADirectoryControl {
 		private void comboDrive_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e) {
 			// The 18-pixel minimum worked out here is not used; every item gets the control's
 			// current height.
-			int fHeight = this.Font.Height + 2;
+			int nHeight = this.Font.Height + 2;
 			// アイコン文のアイテムの高さを16にしている。
-			if ( fHeight < 16 ) {
-				fHeight = 18;
+			if ( nHeight < 16 ) {
+				nHeight = 18;
 			}
 			e.ItemHeight = this.Height;
 		}
